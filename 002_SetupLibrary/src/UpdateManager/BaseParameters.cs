@@ -1,6 +1,5 @@
 namespace UpdateManager
 {
-    using Microsoft.Win32;
     using SetupLibrary;
     using System;
     using System.Collections.Generic;
