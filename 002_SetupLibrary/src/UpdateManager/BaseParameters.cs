@@ -77,9 +77,9 @@ namespace UpdateManager
                 // the next call.
                 if (BaseParameters.process_folder == null)
                 {
-                    // InstalledDir under the product key takes priority, with default_path passed
-                    // alongside it to Converter.ToString.
-                    BaseParameters.process_folder = Converter.ToString(Registry.Get(BaseParameters.ProgramRegSubKey, "InstalledDir"), default_path);
+                    // InstalledDir under the product key takes priority; default_path stands in
+                    // when it is absent, as Converter.ToString turns null into an empty string.
+                    BaseParameters.process_folder = Converter.ToString(Registry.Get(BaseParameters.ProgramRegSubKey, "InstalledDir") ?? default_path, default_path);
                 }
 
                 // ProcessPath, SetupHelperPath and EmbeddedFolder_Root.Path all read this during
