@@ -2,7 +2,8 @@
 # Windows for one run. Exports DISPLAY (a new Xvfb when none is set), LD_LIBRARY_PATH (libuser32.so),
 # PATH (explorer.exe), MONO_IOMAP, a throwaway MONO_REGISTRY_PATH and HOME (whose Mono store alone
 # trusts the test signer), ProgramW6432 (holding the signed stand-in as
-# BRIVERIA/TX Mascot/TX Mascot.exe) and LAUNCHER_UNSIGNED_MASCOT (an unsigned copy).
+# BRIVERIA/TX Mascot/TX Mascot.exe), LAUNCHER_UNSIGNED_MASCOT (an unsigned copy) and
+# LAUNCHER_UNTRUSTED_MASCOT (a copy whose signer's root only another store trusts).
 stubs=$(cd "$(dirname "${BASH_SOURCE[0]}")" && pwd)
 
 mkdir -p "$stubs/user32/bin"
@@ -34,6 +35,8 @@ export MONO_REGISTRY_PATH="$stub_run/registry"
 export HOME="$stub_run/home"
 export ProgramW6432="$stub_run/programs"
 export LAUNCHER_UNSIGNED_MASCOT="$stub_run/unsigned/TX Mascot.exe"
-mkdir -p "$MONO_REGISTRY_PATH" "$HOME" "$ProgramW6432/BRIVERIA/TX Mascot" "$stub_run/unsigned"
+export LAUNCHER_UNTRUSTED_MASCOT="$stub_run/untrusted/TX Mascot.exe"
+mkdir -p "$MONO_REGISTRY_PATH" "$HOME" "$ProgramW6432/BRIVERIA/TX Mascot" "$stub_run/unsigned" "$stub_run/untrusted"
 cp "$stubs/TXMascot/bin/Debug/net48/TX Mascot.exe" "$LAUNCHER_UNSIGNED_MASCOT"
 "$stubs/sign.sh" "$LAUNCHER_UNSIGNED_MASCOT" "$ProgramW6432/BRIVERIA/TX Mascot/TX Mascot.exe" || return 1
+HOME="$stub_run/untrusted" "$stubs/sign.sh" "$LAUNCHER_UNSIGNED_MASCOT" "$LAUNCHER_UNTRUSTED_MASCOT" || return 1

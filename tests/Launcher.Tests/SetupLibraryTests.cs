@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using SetupLibrary;
@@ -105,6 +106,19 @@ public class AdminTests
         Assert.True(Admin.ExecuteAs("/bin/true", ""));
         Assert.False(Admin.ExecuteAs("/bin/false", ""));
         Assert.False(Admin.ExecuteAs("/no/such/program", ""));
+    }
+}
+
+public class CertificatesHelperTests
+{
+    [Fact]
+    public void AcceptsOnlyAListedSignerWithATrustedRoot()
+    {
+        Assert.True(CertificatesHelper.IsSignLegal(TestEnv.SignedMascot, CertificatesHelper.CN_BRIVERIA_List));
+        Assert.False(CertificatesHelper.IsSignLegal(TestEnv.SignedMascot, new List<string> { "Other Signer" }));
+        Assert.False(CertificatesHelper.IsSignLegal(TestEnv.UntrustedMascot, CertificatesHelper.CN_BRIVERIA_List));
+        Assert.False(CertificatesHelper.IsSignLegal(TestEnv.UnsignedMascot, CertificatesHelper.CN_BRIVERIA_List));
+        Assert.False(CertificatesHelper.IsSignLegal(TestEnv.SignedMascot + ".missing", CertificatesHelper.CN_BRIVERIA_List));
     }
 }
 

@@ -21,6 +21,7 @@ static class TestEnv
     internal static string SignedMascot => Path.Combine(SignedFolder, "TX Mascot.exe");
     internal static string SignedFolder => Path.Combine(Environment.GetEnvironmentVariable("ProgramW6432"), "BRIVERIA", "TX Mascot");
     internal static string UnsignedMascot => Environment.GetEnvironmentVariable("LAUNCHER_UNSIGNED_MASCOT");
+    internal static string UntrustedMascot => Environment.GetEnvironmentVariable("LAUNCHER_UNTRUSTED_MASCOT");
     internal static string LauncherExe => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Launcher.exe");
     internal static bool IsRoot => Environment.UserName == "root";
 
