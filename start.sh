@@ -11,12 +11,14 @@ if [ "${1:-}" = "--relaunched" ]; then
     printf '<values>\n<value name="DeElevate"\ntype="string">True</value>\n</values>\n' > "$key/values.xml"
 fi
 folder="/usr/share/BRIVERIA/TX Mascot/Log/Installer"
-before=$(cat "$folder"/Launcher_*.log 2>/dev/null | wc -l)
+# Root counts as admin and writes Launcher_<version>.log; other users write Launcher_<version>-u.log.
+[ "$(id -u)" = 0 ] && pattern="Launcher_*[0-9].log" || pattern="Launcher_*-u.log"
+before=$(cat "$folder"/$pattern 2>/dev/null | wc -l)
 mono bin/Debug/net48/Launcher.exe
-log=$(ls -t "$folder"/Launcher_*.log 2>/dev/null | head -n 1)
+log=$(ls "$folder"/$pattern 2>/dev/null | head -n 1)
 if [ -z "$log" ]; then
     echo "No log written: $folder must be writable for this user."
     exit 1
 fi
 echo "Log file: $log"
-cat "$folder"/Launcher_*.log | tail -n +$((before + 1))
+tail -n +$((before + 1)) "$log"
