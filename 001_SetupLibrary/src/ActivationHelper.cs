@@ -105,9 +105,10 @@ namespace SetupLibrary
 
             try
             {
-                foreach (string userKey in Microsoft.Win32.RegistryKey.OpenBaseKey(
+                using (Microsoft.Win32.RegistryKey HKU = Microsoft.Win32.RegistryKey.OpenBaseKey(
                         Microsoft.Win32.RegistryHive.Users,
-                        Microsoft.Win32.RegistryView.Registry64).GetSubKeyNames())
+                        Microsoft.Win32.RegistryView.Registry64))
+                foreach (string userKey in HKU.GetSubKeyNames())
                 {
                     if (long.TryParse((string)Registry.Get(
                         Microsoft.Win32.RegistryHive.Users,

@@ -34,9 +34,12 @@ namespace SetupLibrary
         {
             try
             {
-                WindowsIdentity id = new WindowsIdentity(WindowsIdentity.GetCurrent().Token);
-                Logger.WriteLine(Logger.Loglevel.INFO, string.Format("Check Session Success, Result: {0}", id.IsSystem));
-                return id.IsSystem;
+                using (WindowsIdentity current = WindowsIdentity.GetCurrent())
+                using (WindowsIdentity id = new WindowsIdentity(current.Token))
+                {
+                    Logger.WriteLine(Logger.Loglevel.INFO, string.Format("Check Session Success, Result: {0}", id.IsSystem));
+                    return id.IsSystem;
+                }
             }
             catch (Exception e)
             {

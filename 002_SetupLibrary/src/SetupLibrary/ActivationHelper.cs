@@ -84,7 +84,7 @@ namespace SetupLibrary
             bool StupColl = false;
             try
             {
-                RegistryKey HKU = RegistryKey.OpenBaseKey(RegistryHive.Users, RegistryView.Registry64);
+                using (RegistryKey HKU = RegistryKey.OpenBaseKey(RegistryHive.Users, RegistryView.Registry64))
                 foreach (String SID in HKU.GetSubKeyNames())
                 {
                     if (Int64.TryParse((String)Registry.Get(RegistryHive.Users, RegistryView.Registry64, SID + "\\" + ProgramRegSubKey, ProgramRegLastColl), out long LastCollCandiate))
