@@ -29,32 +29,32 @@ namespace SetupLibrary
             try
             {
                 // Clamped at zero so a clock set before 1970 cannot give a negative time.
-                long rt = Math.Max(0, new DateTimeOffset(DateTime.Now).ToUnixTimeSeconds());
+                long currentTime = Math.Max(0, new DateTimeOffset(DateTime.Now).ToUnixTimeSeconds());
                 DCStatus dcstatus = GetLatestDCStatus(ProgramRegSubKey, ProgramRegLastColl, ProgramRegStupColl);
                 // False when the value is missing or not a number, including the "-1" written for
                 // an inactive client, which parses as -1 rather than failing.
-                bool check_inactive_client = long.TryParse((string)Registry.Get(ProgramRegSubKey, ProgramRegLastActive), out long prev_time);
+                bool lastActiveExist = long.TryParse((string)Registry.Get(ProgramRegSubKey, ProgramRegLastActive), out long prev_time);
 
                 // Recent collection by any user, or a setup collection flag, makes the client
-                // active. With a threshold of 86400 and LastColl at rt - 3600, the difference 3600
-                // is under it.
-                if ((dcstatus.LastCollExist && (rt - dcstatus.LastColl < InactiveThreshold)) ||
+                // active. With a threshold of 86400 and LastColl at currentTime - 3600, the
+                // difference 3600 is under it.
+                if ((dcstatus.LastCollExist && (currentTime - dcstatus.LastColl < InactiveThreshold)) ||
                     dcstatus.StupColl)
                 {
                     inactive_client = false;
-                    Registry.Set(ProgramRegSubKey, ProgramRegLastActive, string.Format("{0}", rt));
+                    Registry.Set(ProgramRegSubKey, ProgramRegLastActive, string.Format("{0}", currentTime));
                 }
                 else if (dcstatus.LastCollExist)
                 {
                     inactive_client = true;
                 }
-                else if (!check_inactive_client || (rt - prev_time < InactiveThreshold))
+                else if (!lastActiveExist || (currentTime - prev_time < InactiveThreshold))
                 {
                     inactive_client = false;
                     // The stored time is refreshed only when it was absent, so an existing time
                     // keeps ageing towards the threshold.
-                    if (!check_inactive_client)
-                        Registry.Set(ProgramRegSubKey, ProgramRegLastActive, string.Format("{0}", rt));
+                    if (!lastActiveExist)
+                        Registry.Set(ProgramRegSubKey, ProgramRegLastActive, string.Format("{0}", currentTime));
                 }
                 else
                 {
@@ -69,7 +69,7 @@ namespace SetupLibrary
                 }
 
                 Logger.WriteLine(Logger.Loglevel.INFO,
-                    string.Format("Verify Client Status, Active: {0}, CurrentTime: {1}, ", inactive_client == false, rt) +
+                    string.Format("Verify Client Status, Active: {0}, CurrentTime: {1}, ", inactive_client == false, currentTime) +
                     string.Format("PrevCollectTime: {0}, StupCollReady: {1}, PrevActiveTime: {2}",
                         dcstatus.LastColl, dcstatus.StupColl, prev_time));
 
@@ -156,9 +156,9 @@ namespace SetupLibrary
         /// </summary>
         internal static bool ActivateClient(string ProgramRegSubKey, string ProgramRegLastActive)
         {
-            object check_inactive_client = Registry.Get(ProgramRegSubKey, ProgramRegLastActive);
-            bool ret = check_inactive_client != null &&
-                string.Compare(check_inactive_client.ToString(), "-1") == 0 &&
+            object lastActive = Registry.Get(ProgramRegSubKey, ProgramRegLastActive);
+            bool ret = lastActive != null &&
+                string.Compare(lastActive.ToString(), "-1") == 0 &&
                 Registry.Delete(ProgramRegSubKey, ProgramRegLastActive, false);
 
             Logger.WriteLine(Logger.Loglevel.INFO, string.Format("Activate Client Finish, Result: {0}", ret));

@@ -28,7 +28,7 @@ namespace SetupLibrary
                 // Clamped so a clock before 1970 yields 0 instead of a negative time.
                 long CurrentTime = Math.Max(0, (new DateTimeOffset(DateTime.Now)).ToUnixTimeSeconds());
                 DCStatus dcStatus = GetLatestDCStatus(ProgramRegSubKey, ProgramRegLastColl, ProgramRegStupColl);
-                bool pa_LastActive_exist = Int64.TryParse((String)Registry.Get(ProgramRegSubKey, ProgramRegLastActive), out long PrevActiveTime);
+                bool LastActiveExist = Int64.TryParse((String)Registry.Get(ProgramRegSubKey, ProgramRegLastActive), out long PrevActiveTime);
                 
                 // A setup collection flag counts as active regardless of how old the last
                 // collection is.
@@ -39,12 +39,12 @@ namespace SetupLibrary
                 }
                 else if (dcStatus.LastCollExist) // inactive status
                     inactive_client = true;
-                else if (!pa_LastActive_exist || CurrentTime - PrevActiveTime < InactiveThreshold) // first activate
+                else if (!LastActiveExist || CurrentTime - PrevActiveTime < InactiveThreshold) // first activate
                 {
                     inactive_client = false;
                     // Only the first activation is recorded here, so the grace period counts from
                     // that moment rather than sliding forward.
-                    if (!pa_LastActive_exist)
+                    if (!LastActiveExist)
                         Registry.Set(ProgramRegSubKey, ProgramRegLastActive, String.Format("{0}", CurrentTime));
                 }
                 else // no collector, inactive status
@@ -87,13 +87,13 @@ namespace SetupLibrary
                 using (RegistryKey HKU = RegistryKey.OpenBaseKey(RegistryHive.Users, RegistryView.Registry64))
                 foreach (String SID in HKU.GetSubKeyNames())
                 {
-                    if (Int64.TryParse((String)Registry.Get(RegistryHive.Users, RegistryView.Registry64, SID + "\\" + ProgramRegSubKey, ProgramRegLastColl), out long LastCollCandiate))
+                    if (Int64.TryParse((String)Registry.Get(RegistryHive.Users, RegistryView.Registry64, SID + "\\" + ProgramRegSubKey, ProgramRegLastColl), out long LastCollCandidate))
                     {
                         // The zero test lets the first parsed value replace the initial 0 even
                         // when that value is negative.
-                        if (LastColl == 0 || LastCollCandiate > LastColl)
+                        if (LastColl == 0 || LastCollCandidate > LastColl)
                         {
-                            LastColl = LastCollCandiate;
+                            LastColl = LastCollCandidate;
                             LastCollExist = true;
                         }
                     }
@@ -122,8 +122,8 @@ namespace SetupLibrary
         /// </summary>
         internal static bool ActivateClient(String ProgramRegSubKey, String ProgramRegLastActive)
         {
-            object PLA = Registry.Get(ProgramRegSubKey, ProgramRegLastActive);
-            bool ret = PLA != null && String.Compare(PLA.ToString(), "-1") == 0 && Registry.Delete(ProgramRegSubKey, ProgramRegLastActive, false);
+            object LastActive = Registry.Get(ProgramRegSubKey, ProgramRegLastActive);
+            bool ret = LastActive != null && String.Compare(LastActive.ToString(), "-1") == 0 && Registry.Delete(ProgramRegSubKey, ProgramRegLastActive, false);
             Logger.WriteLine(Logger.Loglevel.INFO, $"Activate Client Finish, Result: {ret}");
             return ret;
         }

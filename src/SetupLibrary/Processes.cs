@@ -361,7 +361,7 @@ namespace SetupLibrary
                         // Handlers must be attached before Start and reading begun after it, or
                         // early output lines are lost.
                         process.OutputDataReceived += new DataReceivedEventHandler(OutputHandler);
-                        process.ErrorDataReceived += new DataReceivedEventHandler(ErroHandler);
+                        process.ErrorDataReceived += new DataReceivedEventHandler(ErrorHandler);
                     }
 
                     process.Start();
@@ -391,7 +391,7 @@ namespace SetupLibrary
             Logger.WriteLine(Logger.Loglevel.INFO, e.Data);
         }
 
-        static void ErroHandler(object sender, DataReceivedEventArgs e)
+        static void ErrorHandler(object sender, DataReceivedEventArgs e)
         {
             if (!string.IsNullOrEmpty(e.Data))
                 Logger.WriteLine(Logger.Loglevel.ERROR, e.Data);
