@@ -52,9 +52,9 @@ namespace SetupLibrary
 
                 // "-1" marks the inactive state; ActivateClient only deletes the value when it
                 // holds exactly this marker.
-                if ((bool)inactive_client == true)
+                if (inactive_client == true)
                     Registry.Set(ProgramRegSubKey, ProgramRegLastActive, "-1");
-                Logger.WriteLine(Logger.Loglevel.INFO, $"Verify Client Status, Active: {(bool)inactive_client == false}, CurrentTime: {CurrentTime}, " +
+                Logger.WriteLine(Logger.Loglevel.INFO, $"Verify Client Status, Active: {inactive_client == false}, CurrentTime: {CurrentTime}, " +
                                                        $"PrevCollectTime: {dcStatus.LastColl}, StupCollReady: {dcStatus.StupColl}, PrevActiveTime: {PrevActiveTime}");
                 return (bool)inactive_client;
             }

@@ -71,14 +71,12 @@ namespace SetupLibrary
         
         public static bool IsLiteEdition(string displayName)
         {
-            var edition = GetEdition(displayName);
-            return edition == Edition.Lite;
+            return GetEdition(displayName) == Edition.Lite;
         }
         
         public static bool IsUltimateEdition(string displayName)
         {
-            var edition = GetEdition(displayName);
-            return edition == Edition.Ultimate;
+            return GetEdition(displayName) == Edition.Ultimate;
         }
     }
 }

@@ -176,7 +176,7 @@ namespace SetupLibrary
 
                     // A kill that succeeds counts as Kill, not Close; a process that outlives the
                     // kill counts as Fail.
-                    if (Kill(new List<Process> { p }.ToArray(), timeoutExitProcess) > 0)
+                    if (Kill(new[] { p }, timeoutExitProcess) > 0)
                     {
                         result.Kill += 1;
                     }
@@ -360,8 +360,8 @@ namespace SetupLibrary
                     {
                         // Handlers must be attached before Start and reading begun after it, or
                         // early output lines are lost.
-                        process.OutputDataReceived += new DataReceivedEventHandler(OutputHandler);
-                        process.ErrorDataReceived += new DataReceivedEventHandler(ErrorHandler);
+                        process.OutputDataReceived += OutputHandler;
+                        process.ErrorDataReceived += ErrorHandler;
                     }
 
                     process.Start();
